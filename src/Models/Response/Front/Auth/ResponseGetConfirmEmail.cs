@@ -1,0 +1,29 @@
+using Authentication.Models.Api.Response;
+using UMKBCoreAPI.Enums;
+using UMKBCoreAPI.Interfaces;
+using UMKBCoreAPI.Models.Api.Responses;
+
+namespace EMCAdapter.Api.Models.Response.Front.Auth
+{
+    /// <summary>
+    /// Front-end view of the request for a confirmation email; only the alert is carried over from
+    /// the auth service response.
+    /// </summary>
+    public class ResponseGetConfirmEmail : IResponseBase
+    {
+        public Alert Alert { get; set; }
+
+        /// <summary>
+        /// Copies only Alert; a null source throws because obj is dereferenced.
+        /// </summary>
+        public static explicit operator ResponseGetConfirmEmail(ResponseLKGetConfirmEmail obj)
+        {
+            ResponseGetConfirmEmail model = new ResponseGetConfirmEmail()
+            {
+                Alert = obj.Alert
+            };
+
+            return model;
+        }
+    }
+}
