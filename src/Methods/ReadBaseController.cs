@@ -13,10 +13,7 @@ using Microsoft.Extensions.Logging;
 using System;
 using System.Collections.Generic;
 using UMKBCoreAPI.Common;
-using UMKBCoreAPI.Enums;
 using UMKBCoreAPI.Models.Api.Responses;
-using static UMKBCoreAPI.Common.Extensions.JsonExtensions;
-using static UMKBCoreAPI.Models.Api.IActionResultExtended;
 using static UMKBCoreAPI.Models.Api.Responses.Alert;
 
 namespace EMCAdapter.Api.Methods

@@ -12,7 +12,6 @@ using EMCAdapter.Base.Models.Api.Request;
 using EMCAdapter.Core.Common;
 using EMCAdapter.Core.Methods;
 using Microsoft.AspNetCore.Http;
-using Microsoft.AspNetCore.Http.Internal;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.Extensions.Logging;
 using UMKBCoreAPI.Models.Api.Responses;
@@ -86,9 +85,9 @@ namespace EMCAdapter.Api.Methods
 
         /// <summary>
         /// File path shared by both public variants; the record built from the file is sent to
-        /// FormalizeEMCRecords without a key.
+        /// FormalizeEMCRecords with the caller's key.
         /// </summary>
-        private ResponseEMCRecords FormalizeEMCRecordsByFile(IFormFile formFile, string patientId, string patientName, Base.Enums.RecordStatus recordStatus = Base.Enums.RecordStatus.Absent)
+        private ResponseEMCRecords FormalizeEMCRecordsByFile(string key, IFormFile formFile, string patientId, string patientName, Base.Enums.RecordStatus recordStatus = Base.Enums.RecordStatus.Absent)
         {
             if (!Utilities.TryGetRecordByFileData(_EFDTSLUtility, _requestManager, formFile, recordStatus, patientId, patientName, out Record record, out Alert alert))
             {
@@ -98,10 +97,11 @@ namespace EMCAdapter.Api.Methods
                 };
             }
 
-            // The inner request has no Key, so the key check in FormalizeEMCRecords gets a null
-            // key; this path only works if that check accepts it.
+            // The inner request carries the caller's key, so the key check in FormalizeEMCRecords
+            // judges the same key.
             return FormalizeEMCRecords(new RequestWriterRecord
             {
+                Key = key,
                 Record = record,
             });
         }
@@ -137,7 +137,7 @@ namespace EMCAdapter.Api.Methods
                 // The file name is used both as form field name and file name.
                 var formFile = new FormFile(memoryStream, 0, request.Bytes.Length, request.FileName, request.FileName);
 
-                return FormalizeEMCRecordsByFile(formFile, request.PatientId, request.PatientName, request.RecordStatus);
+                return FormalizeEMCRecordsByFile(request.Key, formFile, request.PatientId, request.PatientName, request.RecordStatus);
             }
             catch (Exception exception)
             {
@@ -222,7 +222,7 @@ namespace EMCAdapter.Api.Methods
                     recordStatus = EMCAdapter.Api.Common.Utilities.GetRecordStatus(recordStatusString);
                 }
 
-                return FormalizeEMCRecordsByFile(formFile, patientId, patientName, recordStatus);
+                return FormalizeEMCRecordsByFile(key, formFile, patientId, patientName, recordStatus);
             }
             catch (Exception exception)
             {

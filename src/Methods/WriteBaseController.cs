@@ -1,5 +1,4 @@
 using Microsoft.AspNetCore.Http;
-using Microsoft.AspNetCore.Http.Internal;
 using Microsoft.Extensions.Logging;
 using System;
 using System.IO;
@@ -73,9 +72,9 @@ namespace EMCAdapter.Api.Methods
         }
 
         /// <summary>
-        /// Shared file path; the built record goes to WriteRecord without a key.
+        /// Shared file path; the built record goes to WriteRecord with the caller's key.
         /// </summary>
-        private ResponseWriteRecord WriteFile(IFormFile formFile, string patientId, string patientName, Base.Enums.RecordStatus recordStatus = Base.Enums.RecordStatus.Absent)
+        private ResponseWriteRecord WriteFile(string key, IFormFile formFile, string patientId, string patientName, Base.Enums.RecordStatus recordStatus = Base.Enums.RecordStatus.Absent)
         {
             if (!Utilities.TryGetRecordByFileData(_EFDTSLUtility, _requestManager, formFile, recordStatus, patientId, patientName, out Record record, out Alert alert))
             {
@@ -85,9 +84,10 @@ namespace EMCAdapter.Api.Methods
                 };
             }
 
-            // Key is left null here, so the key check in WriteRecord sees a null key.
+            // The caller's key is handed on, so the key check in WriteRecord judges the same key.
             return WriteRecord(new RequestWriterRecord
             {
+                Key = key,
                 Record = record,
             });
         }
@@ -120,7 +120,7 @@ namespace EMCAdapter.Api.Methods
 
                 var formFile = new FormFile(memoryStream, 0, request.Bytes.Length, request.FileName, request.FileName);
 
-                return WriteFile(formFile, request.PatientId, request.PatientName, request.RecordStatus);
+                return WriteFile(request.Key, formFile, request.PatientId, request.PatientName, request.RecordStatus);
             }
             catch (Exception exception)
             {
@@ -201,7 +201,7 @@ namespace EMCAdapter.Api.Methods
                     recordStatus = EMCAdapter.Api.Common.Utilities.GetRecordStatus(recordStatusString);
                 }
 
-                return WriteFile(formFile, patientId, patientName, recordStatus);
+                return WriteFile(key, formFile, patientId, patientName, recordStatus);
             }
             catch (Exception exception)
             {

@@ -2,12 +2,8 @@ using Authentication.Interfaces;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.Extensions.Logging;
 using System.Threading.Tasks;
-using EMCAdapter.Api.Authentication;
-using EMCAdapter.Api.Integration.Models.Request.Front.Utility;
 using EMCAdapter.Base.Interfaces;
-using UMKBCoreAPI.Models.Api.Requests.Shared;
 using Authentication.Models.Api.Request;
-using EMCAdapter.Api.Extensions;
 using EMCAdapter.Api.Models.Request.Front.Auth;
 using RequestGetConfirmEmail = EMCAdapter.Api.Models.Request.Front.Auth.RequestGetConfirmEmail;
 using EMCAdapter.Api.Models.Response.Front.Auth;
@@ -64,7 +60,7 @@ namespace EMCAdapter.Api.Methods.Front
                 IpAddress = deviceIp
             };
 
-            return await _authorization.LKAuthorizationAsync((RequestLKAuthorization)request, device);
+            return (ResponseAuthorization)await _authorization.LKAuthorizationAsync((RequestLKAuthorization)request, device);
         }
 
         /// <summary>
@@ -74,7 +70,7 @@ namespace EMCAdapter.Api.Methods.Front
         /// <returns></returns>
         protected async Task<ResponseAuthCheck> AuthCheck(RequestAuthCheck request)
         {
-            return await _authorization.LKAuthCheckAsync((RequestLKAuthCheck)request);
+            return (ResponseAuthCheck)await _authorization.LKAuthCheckAsync((RequestLKAuthCheck)request);
         }
 
         /// <summary>
@@ -84,7 +80,7 @@ namespace EMCAdapter.Api.Methods.Front
         /// <returns></returns>
         protected async Task<ResponseAuthExit> AuthExit(RequestAuthExit request)
         {
-            return await _authorization.LKAuthExitAsync((RequestLKAuthExit)request);
+            return (ResponseAuthExit)await _authorization.LKAuthExitAsync((RequestLKAuthExit)request);
         }
 
         #endregion
@@ -219,7 +215,7 @@ namespace EMCAdapter.Api.Methods.Front
         /// <returns></returns>
         protected async Task<ResponseConfirmEmail> ConfirmEmail(RequestConfirmEmail request)
         {
-            return await _registration.LKConfirmEmailAsync((RequestLKConfirmEmail)request);
+            return (ResponseConfirmEmail)await _registration.LKConfirmEmailAsync((RequestLKConfirmEmail)request);
         }
 
         /// <summary>
@@ -229,7 +225,7 @@ namespace EMCAdapter.Api.Methods.Front
         /// <returns></returns>
         protected async Task<ResponseGetConfirmEmail> GetConfirmEmail(RequestGetConfirmEmail request)
         {
-            return await _registration.LKGetConfirmEmailAsync((RequestLKGetConfirmEmail)request);
+            return (ResponseGetConfirmEmail)await _registration.LKGetConfirmEmailAsync((RequestLKGetConfirmEmail)request);
         }
 
         /// <summary>
@@ -237,7 +233,7 @@ namespace EMCAdapter.Api.Methods.Front
         /// </summary>
         protected async Task<ResponseRegistrationAnonymousUser> RegistrationAnonymousUser()
         {
-            return await _registration.LKRegistrationAnonymousUserAsync();
+            return (ResponseRegistrationAnonymousUser)await _registration.LKRegistrationAnonymousUserAsync();
         }
 
         #endregion
@@ -251,7 +247,7 @@ namespace EMCAdapter.Api.Methods.Front
         /// <returns></returns>
         protected async Task<ResponseRecovery> Recovery(RequestRecovery request)
         {
-            return await _recovery.LKRecoveryAsync((RequestLKRecovery)request);
+            return (ResponseRecovery)await _recovery.LKRecoveryAsync((RequestLKRecovery)request);
         }
 
         /// <summary>
@@ -261,7 +257,7 @@ namespace EMCAdapter.Api.Methods.Front
         /// <returns></returns>
         protected async Task<ResponseResetPassword> ResetPassword(RequestResetPassword request)
         {
-            return await _recovery.LKResetPasswordAsync((RequestLKResetPassword)request);
+            return (ResponseResetPassword)await _recovery.LKResetPasswordAsync((RequestLKResetPassword)request);
         }
 
         /// <summary>
@@ -271,7 +267,7 @@ namespace EMCAdapter.Api.Methods.Front
         /// <returns></returns>
         protected async Task<ResponseChangePassword> ChangePassword(RequestChangePassword request)
         {
-            return await _recovery.LKChangePasswordAsync((RequestLKChangePassword)request);
+            return (ResponseChangePassword)await _recovery.LKChangePasswordAsync((RequestLKChangePassword)request);
         }
 
         #endregion

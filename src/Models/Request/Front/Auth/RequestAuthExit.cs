@@ -1,6 +1,5 @@
 using Authentication.Models.Api.Request;
 using System.ComponentModel.DataAnnotations;
-using UMKBCoreAPI.Enums;
 
 namespace EMCAdapter.Api.Models.Request.Front.Auth
 {

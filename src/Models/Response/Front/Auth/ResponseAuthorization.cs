@@ -1,6 +1,5 @@
 using Authentication.Models.Api.Response;
 using Authentication.Models.Api.Shared;
-using UMKBCoreAPI.Enums;
 using UMKBCoreAPI.Interfaces;
 using UMKBCoreAPI.Models.Api.Responses;
 

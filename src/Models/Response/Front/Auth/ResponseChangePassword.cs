@@ -1,5 +1,4 @@
 using Authentication.Models.Api.Response;
-using UMKBCoreAPI.Enums;
 using UMKBCoreAPI.Interfaces;
 using UMKBCoreAPI.Models.Api.Responses;
 

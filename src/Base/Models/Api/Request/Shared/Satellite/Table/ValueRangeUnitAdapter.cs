@@ -1,0 +1,9 @@
+namespace EMCAdapter.Base.Models.Api.Request.Shared.Satellite.Table
+{
+    public class ValueRangeUnitAdapter
+    {
+        public long Unit { get; set; }
+
+        public string PublicId { get; set; }
+    }
+}
