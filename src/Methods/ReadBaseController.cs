@@ -199,9 +199,15 @@ namespace EMCAdapter.Api.Methods
                 }
 
                 patientIds.Add(id);
-                // Throws on a repeated id, including two different strings that parse or convert
-                // to the same value, such as "7" and "007".
-                dictPatients.Add(id, patientId);
+                // A repeated id, including two different strings that parse or convert to the
+                // same value, such as "7" and "007", rejects the whole request.
+                if (!dictPatients.TryAdd(id, patientId))
+                {
+                    return new ResponseReadProtocolsByPatientIds
+                    {
+                        Alert = GetBadRequest($"Повторяющийся идентификатор пациента [{patientId}]!")
+                    };
+                }
             }
 
             Dictionary<uint, Dictionary<string, ProtocolExtended>> dictPatientProtocols = default;
@@ -292,8 +298,15 @@ namespace EMCAdapter.Api.Methods
                     id = Converters.GetID(idL);
                 }
 
-                // Both Add calls throw when two keys resolve to the same internal id.
-                dictPatientGroupIds.Add(id, item.Value);
+                // Two keys that resolve to the same internal id reject the whole request.
+                if (!dictPatientGroupIds.TryAdd(id, item.Value))
+                {
+                    return new ResponseGetProtocolIdsByGroupIds
+                    {
+                        Alert = GetBadRequest($"Повторяющийся идентификатор пациента [{item.Key}]!")
+                    };
+                }
+
                 dictPatients.Add(id, item.Key);
             }
 

@@ -1,7 +1,13 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Net.Http.Json;
 using System.Text.RegularExpressions;
 using System.Threading.Tasks;
+using EMCAdapter.Base.Interfaces;
+using Microsoft.AspNetCore.TestHost;
+using Microsoft.Extensions.DependencyInjection;
+using UMKBCoreAPI.Models.Api.Responses;
 using Xunit;
 
 namespace EMCAdapter.Api.Tests
@@ -108,6 +114,60 @@ namespace EMCAdapter.Api.Tests
             Assert.Equal("Пользователь уже зарегестрирован!", again.GetProperty("alert").GetProperty("message").GetString());
             Assert.Equal("200", (await Post("Send", new { userType = 2, email, password = "first" })).Code());
             Assert.Equal("400", (await Post("Send", new { userType = 2, email, password = "first" })).Code());
+        }
+
+        [Fact]
+        public async Task SendReturnsTheAlertWhenNoProfileIsMade()
+        {
+            var client = _service.WithWebHostBuilder(builder => builder.ConfigureTestServices(
+                services => services.AddSingleton<IFrontTransferrer>(new RefusingTransferrer()))).CreateClient();
+
+            foreach (var userType in new[] { 1, 2 })
+            {
+                foreach (var email in new[] { Guid.NewGuid().ToString("N") + "@clinic.test", RefusingTransferrer.KnownEmail })
+                {
+                    var response = await ServiceFactory.ReadAsync(client.PostAsJsonAsync(Path + "Send", new { userType, email, password = "first" }));
+                    Assert.Equal(RefusingTransferrer.Refusal, response.GetProperty("alert").GetProperty("message").GetString());
+                }
+            }
+        }
+
+        /// <summary>
+        /// Knows one user with no roles and makes no profile.
+        /// </summary>
+        private sealed class RefusingTransferrer : IFrontTransferrer
+        {
+            public const string KnownEmail = "known@clinic.test";
+            public const string Refusal = "Профиль не создан";
+
+            public bool TryGetUserInfoByEmail(string email, out uint userId, out Alert alert)
+            {
+                alert = null;
+                userId = 1;
+                return email == KnownEmail;
+            }
+
+            public bool TryCreatePatient(string email, string lastName, string firstName, string middleName, out Alert alert) => Refuse(out alert);
+
+            public bool TryCreatePatient(uint userId, string lastName, string firstName, string middleName, out Alert alert) => Refuse(out alert);
+
+            public bool TryCreateDoctor(string email, string lastName, string firstName, string middleName, out Alert alert) => Refuse(out alert);
+
+            public bool TryCreateDoctor(uint userId, string lastName, string firstName, string middleName, out Alert alert) => Refuse(out alert);
+
+            public bool TryGetAllRulesByUserIdFromUMKB(uint userId, out List<uint> patientRules, out List<uint> doctorRules, out Alert alert)
+            {
+                patientRules = new List<uint>();
+                doctorRules = new List<uint>();
+                alert = Alert.GetOk();
+                return true;
+            }
+
+            private static bool Refuse(out Alert alert)
+            {
+                alert = Alert.GetInternalError(Refusal);
+                return false;
+            }
         }
 
         [Fact]

@@ -126,9 +126,15 @@ namespace EMCAdapter.Api.Methods.Front
                             // code or the success level counts.
                             if(result.Alert.Code == "200" || result.Alert.Level == "success")
                             {
-                                // The create result is not checked, so the client sees the send
-                                // result even if the profile was not made.
-                                _transferrer.TryCreatePatient(request.Email, request.LastName, request.FirstName, request.MiddleName, out alert);
+                                // A profile that was not made returns its alert instead of the
+                                // send result.
+                                if (!_transferrer.TryCreatePatient(request.Email, request.LastName, request.FirstName, request.MiddleName, out alert))
+                                {
+                                    return new ResponseSend
+                                    {
+                                        Alert = alert
+                                    };
+                                }
                             }
                             
                             return result;
@@ -139,7 +145,13 @@ namespace EMCAdapter.Api.Methods.Front
                             
                             if(result.Alert.Code == "200" || result.Alert.Level == "success")
                             {
-                                _transferrer.TryCreateDoctor(request.Email, request.LastName, request.FirstName, request.MiddleName, out alert);
+                                if (!_transferrer.TryCreateDoctor(request.Email, request.LastName, request.FirstName, request.MiddleName, out alert))
+                                {
+                                    return new ResponseSend
+                                    {
+                                        Alert = alert
+                                    };
+                                }
                             }
                             return result;
                         }
@@ -176,8 +188,15 @@ namespace EMCAdapter.Api.Methods.Front
                         }
 
                         // The existing account gets the new role by its user id, with no new code
-                        // sent; OK is returned whatever the create result.
-                        _transferrer.TryCreatePatient(userId, request.LastName, request.FirstName, request.MiddleName, out alert);
+                        // sent; a failed create returns its alert.
+                        if (!_transferrer.TryCreatePatient(userId, request.LastName, request.FirstName, request.MiddleName, out alert))
+                        {
+                            return new ResponseSend
+                            {
+                                Alert = alert
+                            };
+                        }
+
                         return new ResponseSend
                         {
                             Alert = UMKBCoreAPI.Models.Api.Responses.Alert.GetOk()
@@ -193,7 +212,14 @@ namespace EMCAdapter.Api.Methods.Front
                             };
                         }
 
-                        _transferrer.TryCreateDoctor(userId, request.LastName, request.FirstName, request.MiddleName, out alert);
+                        if (!_transferrer.TryCreateDoctor(userId, request.LastName, request.FirstName, request.MiddleName, out alert))
+                        {
+                            return new ResponseSend
+                            {
+                                Alert = alert
+                            };
+                        }
+
                         return new ResponseSend
                         {
                             Alert = UMKBCoreAPI.Models.Api.Responses.Alert.GetOk()
