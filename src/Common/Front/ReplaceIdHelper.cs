@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Base = EMCAdapter.Base.Models;
 
 namespace EMCAdapter.Api.Common.Front
 {
@@ -304,7 +303,7 @@ namespace EMCAdapter.Api.Common.Front
             // Only the id half of the decoded pair is written back to the concept. The lib half is
             // not stored.
             UMKBCoreAPI.Common.Converters.GetPairID(longId, out ushort lib, out uint id);
-            concept.Id = (uint)id;
+            concept.Id = id;
             concept.PublicId = null;
         }
         //    PublicId     LibId            Lib.Id
@@ -445,8 +444,8 @@ namespace EMCAdapter.Api.Common.Front
             if (!ulong.TryParse(valueConcept.PublicId, out ulong longId))
                 throw new Api.Exceptions.PublicIdFormatException(valueConcept.PublicId);
             UMKBCoreAPI.Common.Converters.GetPairID(longId, out ushort lib, out uint id);
-            valueConcept.Lib = (int)lib;
-            valueConcept.Id = (long)id;
+            valueConcept.Lib = lib;
+            valueConcept.Id = id;
             // PublicId is cleared after both parts are stored.
             valueConcept.PublicId = null;
         }
@@ -459,7 +458,7 @@ namespace EMCAdapter.Api.Common.Front
             // uint.MaxValue throws, even though the field could hold it.
             if (!uint.TryParse(valueUnit.PublicId, out uint id))
                 throw new Api.Exceptions.PublicIdFormatException(valueUnit.PublicId);
-            valueUnit.Unit = (long)id;
+            valueUnit.Unit = id;
             // PublicId is dropped once Unit holds the parsed value.
             valueUnit.PublicId = null;
         }
@@ -470,7 +469,7 @@ namespace EMCAdapter.Api.Common.Front
                 throw new Api.Exceptions.InputNullReferenceException(typeof(Base.Models.Api.Request.Shared.Satellite.Table.ValueRangeUnitAdapter));
             if (!uint.TryParse(valueRangeUnit.PublicId, out uint id))
                 throw new Api.Exceptions.PublicIdFormatException(valueRangeUnit.PublicId);
-            valueRangeUnit.Unit = (long)id;
+            valueRangeUnit.Unit = id;
             valueRangeUnit.PublicId = null;
         }
         //    PublicId     Unit
@@ -480,7 +479,7 @@ namespace EMCAdapter.Api.Common.Front
                 throw new Api.Exceptions.InputNullReferenceException(typeof(Base.Models.Api.Request.Shared.Satellite.Table.ValueRatioUnitAdapter));
             if (!uint.TryParse(valueRatioUnit.PublicId, out uint id))
                 throw new Api.Exceptions.PublicIdFormatException(valueRatioUnit.PublicId);
-            valueRatioUnit.Unit = (long)id;
+            valueRatioUnit.Unit = id;
             valueRatioUnit.PublicId = null;
         }
         //    PublicId     Unit
@@ -490,7 +489,7 @@ namespace EMCAdapter.Api.Common.Front
                 throw new Api.Exceptions.InputNullReferenceException(typeof(Base.Models.Api.Request.Shared.Satellite.Table.ValueRatio2UnitAdapter));
             if (!uint.TryParse(valueRatio2Unit.PublicId, out uint id))
                 throw new Api.Exceptions.PublicIdFormatException(valueRatio2Unit.PublicId);
-            valueRatio2Unit.Unit = (long)id;
+            valueRatio2Unit.Unit = id;
             valueRatio2Unit.PublicId = null;
         }
     }
