@@ -13,7 +13,7 @@ using Xunit;
 namespace EMCAdapter.Api.Tests
 {
     /// <summary>
-    /// The account jobs at api/Authentication, with the confirmation codes read from what the
+    /// The account endpoints at api/Authentication, with the confirmation codes read from what the
     /// sign-in stand-in writes to the console.
     /// </summary>
     public class AccountTests : IDisposable

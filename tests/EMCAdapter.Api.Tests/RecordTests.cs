@@ -10,7 +10,7 @@ using Xunit;
 namespace EMCAdapter.Api.Tests
 {
     /// <summary>
-    /// The record jobs at api/Write, api/Utility, api/Read and api/Technical, with a key that the
+    /// The record endpoints at api/Write, api/Utility, api/Read and api/Technical, with a key that the
     /// test granted on the billing stand-in.
     /// </summary>
     public class RecordTests : IDisposable
